@@ -1,0 +1,40 @@
+using System;
+using System.Windows.Data;
+using System.Windows;
+
+namespace Beldevo.Year_2020_Rep.ExcelSpliter
+{
+    /// <summary>
+    /// Visible only when both bound flags are true; otherwise Collapsed, so the element takes no
+    /// layout space.
+    /// </summary>
+    public class NullToVisibilityConverter : IMultiValueConverter
+    {
+        #region IMultiValueConverter 成员
+
+        public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            // Both values are cast straight to bool, so an unset or non-bool binding value throws
+            // instead of collapsing.
+            if ((bool)values[0] && (bool)values[1])
+            {
+                return System.Windows.Visibility.Visible;
+            }
+            else
+            {
+                return System.Windows.Visibility.Collapsed;
+            }
+
+        }
+
+        /// <summary>
+        /// One-way only; use this converter only in bindings that never write back.
+        /// </summary>
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+
+        #endregion
+    }
+}
