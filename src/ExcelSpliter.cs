@@ -65,8 +65,7 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
         public static List<ExcelAfterSplitItem> SplitEmpty(string saveFolder, string sign, ModelSpliterItem configItem, int totalPageNumber = -1, DateTime? printTime = null, Action<ExcelSpliterToken> tokenHandler = null)
         {
             List<ExcelAfterSplitItem> result = new List<ExcelAfterSplitItem>();
-            // The same page number is written to every blank template, because tempPnum is never
-            // advanced.
+            // With page numbering on, each blank template gets the next page number.
             int tempPnum = 0;
             if (totalPageNumber >= 0)
             {
@@ -92,6 +91,10 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                 SetPrintOption(templateWorksheet);
                 AddFooterHeader(templateWorksheet, tempPnum, printTime);
                 templateFile.Save(excelAfterSplitItem.FilePath, SaveOptions.XlsxDefault);
+                if (tempPnum >= 0)
+                {
+                    tempPnum++;
+                }
                 ExcelSpliterToken token = new ExcelSpliterToken();
                 token.Item = excelAfterSplitItem;
                 if (tokenHandler != null)
@@ -397,7 +400,7 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                 SheetHeaderFooter headerFooter = targetWorkSheet.HeadersFooters;
                 // special for the first page head foot.
                 if(printTime!=null && printTime != DateTime.MaxValue && printTime != DateTime.MinValue)
-                headerFooter.FirstPage.Footer.LeftSection.Append(printTime.Value.ToString("yyyy-MM-dd hh:mm:ss"));
+                headerFooter.FirstPage.Footer.LeftSection.Append(printTime.Value.ToString("yyyy-MM-dd HH:mm:ss"));
                 // A page number of 0 enters this block but prints no page text; only values above
                 // 0 are shown.
                 if (totalPageNumber > 0)

@@ -179,15 +179,17 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                                     MessageBox.Show(string.Format("文件:{0} 不存在", path));
                                     return;
                                 }
-                                XpsDocument doc = new XpsDocument(path, FileAccess.Read);
-                                using (doc)
+                                // Opened and assigned on the UI thread, as in the spreadsheet
+                                // branch, because the viewer is a UI element.
+                                Dispatcher.Invoke(new Action(delegate
                                 {
-                                    // This XPS branch sets the viewer's document from the worker
-                                    // thread, while the spreadsheet branch goes through
-                                    // Dispatcher.Invoke.
-                                    documentViewer.Document = doc.GetFixedDocumentSequence();
-                                    doc.Close();
-                                }
+                                    XpsDocument doc = new XpsDocument(path, FileAccess.Read);
+                                    using (doc)
+                                    {
+                                        documentViewer.Document = doc.GetFixedDocumentSequence();
+                                        doc.Close();
+                                    }
+                                }));
                                 break;
                             case "xls":
                             case "xlsx":

@@ -110,21 +110,24 @@ namespace GemBox.Spreadsheet
                 throw new ArgumentException("Unknown printer: " + printerName, "printerName");
             }
             string document = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
-            workbook.SaveAs(document);
-            try
+            // ClosedXML bases the workbook's next save on the stream it last saved to, so the
+            // stream stays open.
+            var saved = new MemoryStream();
+            workbook.SaveAs(saved);
+            using (var job = new XLWorkbook(new MemoryStream(saved.ToArray())))
             {
                 if (options.SelectionType == SelectionType.ActiveSheet)
                 {
-                    using (var job = new XLWorkbook(document))
+                    IXLWorksheet active = job.Worksheets.FirstOrDefault(ws => ws.TabActive) ?? job.Worksheet(1);
+                    foreach (var other in job.Worksheets.Where(ws => ws != active).ToList())
                     {
-                        IXLWorksheet active = job.Worksheets.FirstOrDefault(ws => ws.TabActive) ?? job.Worksheet(1);
-                        foreach (var other in job.Worksheets.Where(ws => ws != active).ToList())
-                        {
-                            other.Delete();
-                        }
-                        job.Save();
+                        other.Delete();
                     }
                 }
+                job.SaveAs(document);
+            }
+            try
+            {
                 queue.AddJob(name, document, false);
             }
             finally
