@@ -19,6 +19,9 @@ namespace GemBox.Spreadsheet
             get { return new HeaderFooterPage(sheet.PageSetup, XLHFOccurrence.OddPages); }
         }
 
+        /// <summary>
+        /// Using the first page's footer makes the sheet print it on its first page.
+        /// </summary>
         public HeaderFooterPage FirstPage
         {
             get
