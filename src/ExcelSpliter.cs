@@ -197,9 +197,9 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                                 tokenHandler(token);
                                 if (token.Cancel)
                                 {
-                                    // Cancel stops the paging of the current target only. The loop
-                                    // over targets then continues with the next one.
-                                    break;
+                                    // Cancel stops the whole split: no later page or target is
+                                    // written.
+                                    return result;
                                 }
                             }
                         }
@@ -207,7 +207,6 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
 
                         // With no data rows, one file is still produced from the template with
                         // only the header cells filled, so every target yields at least one file.
-                        // The token's Cancel flag is not checked here.
                         if (n == 0)//如果为0 那么 印张为空
                         {
                             string emptyFileName = string.Format("{0}_{1}", sign, target.Name);
@@ -234,6 +233,10 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                             if (tokenHandler != null)
                             {
                                 tokenHandler(emptyToken);
+                                if (emptyToken.Cancel)
+                                {
+                                    return result;
+                                }
                             }
 
                         }
@@ -262,6 +265,10 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                         if (tokenHandler != null)
                         {
                             tokenHandler(token2);
+                            if (token2.Cancel)
+                            {
+                                return result;
+                            }
                         }
                         break;
                 }
@@ -525,7 +532,7 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                                 tokenHandler(token);
                                 if (token.Cancel)
                                 {
-                                    break;
+                                    return result;
                                 }
                             }
                         }
@@ -559,6 +566,10 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                             if (tokenHandler != null)
                             {
                                 tokenHandler(emptyToken);
+                                if (emptyToken.Cancel)
+                                {
+                                    return result;
+                                }
                             }
 
                         }
@@ -589,6 +600,10 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                         if (tokenHandler != null)
                         {
                             tokenHandler(token2);
+                            if (token2.Cancel)
+                            {
+                                return result;
+                            }
                         }
                         break;
                 }

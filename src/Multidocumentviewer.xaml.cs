@@ -160,8 +160,8 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
         {
             lock (previewLocker)
             {
-                // An out-of-range page clears the viewer instead of throwing.
-                if (SourcePaths.Count >= pageNum && pageNum > 0)
+                // No list or an out-of-range page clears the viewer instead of throwing.
+                if (SourcePaths != null && SourcePaths.Count >= pageNum && pageNum > 0)
                 {
                     string path = SourcePaths[pageNum - 1];
                     Task.Factory.StartNew(() =>

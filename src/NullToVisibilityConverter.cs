@@ -14,9 +14,8 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
 
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Both values are cast straight to bool, so an unset or non-bool binding value throws
-            // instead of collapsing.
-            if ((bool)values[0] && (bool)values[1])
+            // An unset, null or non-bool binding value counts as false and collapses.
+            if (true.Equals(values[0]) && true.Equals(values[1]))
             {
                 return System.Windows.Visibility.Visible;
             }

@@ -135,7 +135,7 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                 }
                 catch (Exception exc)
                 {
-                    var s = "异常" + exc.Message;
+                    log.Error("异常" + exc.Message, exc);
                 }
             }
         }
@@ -264,6 +264,9 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                 // -1 stands for fit-to-page mode, with no fixed scale.
                 xmlElement.SetAttribute("PrintScale", "-1");
             }
+            xmlElement.SetAttribute("IsKongBiaoPrint", printerConfig.IsKongBiaoPrint.ToString());
+            xmlElement.SetAttribute("PrintDate", printerConfig.PrintDate.ToString());
+            xmlElement.SetAttribute("PrintPageNumber", printerConfig.PrintPageNumber.ToString());
 
             return xmlElement;
 

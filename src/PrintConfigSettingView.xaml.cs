@@ -161,8 +161,8 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
             public PageMediaSize GetPageMediaSize()
             {
                 var t = PageMediaSizeDic[this.PageMediaSizeName];
-                // OK compares margins with these inch values; for example A4 allows left plus
-                // right margins up to 8.27.
+                // OK compares margins with these inch values; for example portrait A4 allows left
+                // plus right margins up to 8.27.
                 return new PageMediaSize(PageMediaSizeName,t.Item1,t.Item2);
             }
         }
@@ -228,14 +228,15 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
 
             var paper = selectdPaperType.GetPageMediaSize();
 
-            var paperWidth = paper.Width.Value;
-            var paperHeight = paper.Height.Value;
+            // Landscape turns the paper, so its width is the paper's portrait height.
+            var paperWidth = this.currentPrintConfig.Landscape ? paper.Height.Value : paper.Width.Value;
+            var paperHeight = this.currentPrintConfig.Landscape ? paper.Width.Value : paper.Height.Value;
             var left = Convert.ToDouble(this.spinLeft.Text);
             var right = Convert.ToDouble(this.spinRight.Text);
             var top = Convert.ToDouble(this.spinTop.Text);
             var bottom = Convert.ToDouble(this.spinBottom.Text);
-            // Margins are compared against the portrait width and height whatever the chosen
-            // orientation; for example A4 allows top plus bottom margins up to 11.69.
+            // Margins are compared against the width and height of the page as oriented; for
+            // example portrait A4 allows top plus bottom margins up to 11.69.
             if (left > paperWidth || right > paperWidth || ((left + right) > paperWidth)
                 || top > paperHeight || bottom > paperHeight || ((top + bottom) > paperHeight))
             {

@@ -1,4 +1,7 @@
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml;
 using Beldevo.Year_2020_Rep.Configuration;
 using Beldevo.Year_2020_Rep.ExcelSpliter.Model;
 using GemBox.Spreadsheet;
@@ -61,6 +64,21 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter.Tests
             Assert.False(vertical.Landscape);
             Assert.Equal(0.2, vertical.RightMargin);
             Assert.True(vertical.FitWorksheetHeightToPages);
+        }
+
+        /// <summary>
+        /// Save shows a message box, which Mono can't load, so the element it writes for each
+        /// orientation is built directly.
+        /// </summary>
+        [Fact]
+        public void PrintConfigManager_SavesTheBlankFormDateAndPageNumberSettings()
+        {
+            MethodInfo toElement = typeof(PrintConfigManager).GetMethod("PrinterConfigToXmlElement", BindingFlags.NonPublic | BindingFlags.Static);
+            var config = new PrinterConfig { IsKongBiaoPrint = true, PrintDate = true, PrintPageNumber = false };
+
+            var element = (XmlElement)toElement.Invoke(null, new object[] { new XmlDocument(), config, "vertical" });
+
+            Assert.Equal(new[] { "True", "True", "False" }, new[] { "IsKongBiaoPrint", "PrintDate", "PrintPageNumber" }.Select(element.GetAttribute));
         }
     }
 }
