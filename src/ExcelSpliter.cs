@@ -398,12 +398,6 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
             // DateTime.MinValue and MaxValue count as no print time, the same as null.
             if (totalPageNumber >= 0 || (printTime!=null && printTime != DateTime.MaxValue && printTime != DateTime.MinValue))
             {
-                ExcelFont fileNameExcelFont = new ExcelFont
-                {
-                    Size = 1,
-                    Weight = 100,
-                };
-
                 SheetHeaderFooter headerFooter = targetWorkSheet.HeadersFooters;
                 // special for the first page head foot.
                 if(printTime!=null && printTime != DateTime.MaxValue && printTime != DateTime.MinValue)

@@ -151,11 +151,4 @@ namespace GemBox.Spreadsheet
         MediumDashDotDot,
         SlantDashDot,
     }
-
-    public class ExcelFont
-    {
-        public int Size { get; set; }
-
-        public int Weight { get; set; }
-    }
 }
