@@ -103,9 +103,9 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
                             {
                                 // Zero or negative values mean no fixed scale, matching the -1
                                 // that PrinterConfigToXmlElement writes when PrintScale is null.
-                                int py = int.Parse(reader.GetAttribute("PrintScale"));
-                                if (py > 0)
-                                    printerConfig.PrintScale = py;
+                                int printScale = int.Parse(reader.GetAttribute("PrintScale"));
+                                if (printScale > 0)
+                                    printerConfig.PrintScale = printScale;
                                 else printerConfig.PrintScale = null;
                             }
 
