@@ -132,7 +132,6 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
             /// </summary>
             static PaperTypeEx()
             {
-                PageMediaSizeDic = new Dictionary<System.Printing.PageMediaSizeName, Tuple<double, double>>();
                 PageMediaSizeDic = new Dictionary<PageMediaSizeName, Tuple<double,double>>();
 
                 PageMediaSizeDic.Add(System.Printing.PageMediaSizeName.ISOA3, new Tuple<double,double>(11.69, 16.54));
@@ -198,8 +197,7 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
             if (this.cmboxPrinterNameList == null
                 || this.cmboxPrinterNameList.SelectedValue == null)
             {
-                string ms = "请选择打印机！";
-                MessageBox.Show(ms);
+                MessageBox.Show("请选择打印机！");
                 return;
             }
             this.currentPrintConfig.PrinterName = this.cmboxPrinterNameList.SelectedValue.ToString();
@@ -240,9 +238,7 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
             if (left > paperWidth || right > paperWidth || ((left + right) > paperWidth)
                 || top > paperHeight || bottom > paperHeight || ((top + bottom) > paperHeight))
             {
-                var msgStr="";
-                msgStr = string.Format("边距设置超过了纸张大小。纸张宽：{0}，高：{1}（单位：英寸）。", paperWidth, paperHeight);
-                MessageBox.Show(msgStr);
+                MessageBox.Show(string.Format("边距设置超过了纸张大小。纸张宽：{0}，高：{1}（单位：英寸）。", paperWidth, paperHeight));
                 return;
             }
 

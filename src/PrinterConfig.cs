@@ -94,7 +94,6 @@ namespace Beldevo.Year_2020_Rep.ExcelSpliter
         {
             // Network connections and local queues are both listed.
             EnumeratedPrintQueueTypes[] queueTypes = new EnumeratedPrintQueueTypes[] { EnumeratedPrintQueueTypes.Connections, EnumeratedPrintQueueTypes.Local };
-            server.GetPrintQueues(queueTypes);
             return server.GetPrintQueues(queueTypes);
         }
     }
